@@ -198,7 +198,7 @@ public class HUDControllerScript : MonoBehaviour, IMoveHandler {
 		Debug.Log("eventdata " + eventData.moveDir);
 	}
     //----------------------------------------------------------------------
-    private void SetPauseActive(bool active) {
+    public void SetPauseActive(bool active) {
 
 		// Guards against the pause object not being found during setup.
 		if (pausedContainer == null) {

@@ -204,7 +204,7 @@ public class PlayerScript : BaseGO {
         // Input can only add force below maxvel. Faster speeds from slopes or trampolines are cut
         // to maxvel_total below.
         if (curvel < maxvel) {
-			thisGO.GetComponent<Rigidbody>().AddForce(new Vector3(forceX * Time.deltaTime, 0, forceY * Time.deltaTime), ForceMode.Force);
+			thisGO.GetComponent<Rigidbody>().AddForce(new Vector3(force.x * Time.deltaTime, 0, force.z * Time.deltaTime), ForceMode.Force);
         }
 
 		var curvel2 = thisGO.GetComponent<Rigidbody>().velocity.magnitude;
