@@ -74,9 +74,9 @@ public static class Level {
 	}
 
 	public static string Hud() {
-		string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
-		var lit = new[] { "Gold", "Silver", "Bronze" }.FirstOrDefault(m => GameObject.Find("Text" + m).GetComponent<Text>().color.Equals(Color.white));
-		return $"time {Shown("TextScore")}  zombies {Shown("TextZombiesToKill")}  medal lit: {lit ?? "none"}";
+		Text Shown(string name) => GameObject.Find(name).GetComponent<Text>();
+		var lit = new[] { "Gold", "Silver", "Bronze" }.FirstOrDefault(m => Shown("Text" + m).color.Equals(Color.white));
+		return $"time {Shown("TextScore").text}  zombies {Shown("TextZombiesToKill").text}  medal lit: {lit ?? "none"}";
 	}
 
 	static void Main() {
