@@ -15,7 +15,7 @@ public class LevelDescriptionItem {
 /// <summary>
 /// Scene HUD showing the level time, zombie count and the three medal times, with the best medal
 /// still reachable shown in white. InitFromSetup must run before the first Update, because Update
-/// uses the fields it fills.
+/// uses the fields it fills. A level without level info shows no medals.
 /// </summary>
 public class HUDControllerScript : MonoBehaviour, IMoveHandler {
     private GameObject joystickGO;
@@ -76,8 +76,7 @@ public class HUDControllerScript : MonoBehaviour, IMoveHandler {
 		zombiesToKillText = GameObject.Find("TextZombiesToKill").GetComponentInChildren<Text>();
 		pausedContainer.SetActive(false);
         
-        // Without level info the medal texts stay null, and the SetTextColor calls below throw on
-        // them.
+        // Without level info the medal texts stay null, and SetTextColor skips them.
         if (levelController.levelInfoScript != null) {
             
             goldText = GameObject.Find("TextGold").GetComponentInChildren<Text>();
@@ -121,6 +120,7 @@ public class HUDControllerScript : MonoBehaviour, IMoveHandler {
     }
 
     private void SetTextColor(Text t, Color col) {
+        if (t == null) { return; }
         t.color = col;
     }
 
@@ -132,6 +132,12 @@ public class HUDControllerScript : MonoBehaviour, IMoveHandler {
         // One decimal place, e.g. 12.345 shows as "12.3".
         scoreText.text = GameVars.levelTime.ToString("0.0");
         zombiesToKillText.text = GameVars.zombiesKilled + "/" + GameVars.totalZombies;
+
+        // no level info, no medals to light
+        if (LevelControllerScript.Inst().levelInfoScript == null) {
+            DoDebugText();
+            return;
+        }
 
         // update stars
 		float time = GameVars.levelTime;
