@@ -21,8 +21,12 @@ public class AudioHolderScript : MonoBehaviour
 	//--------------------------------------------------------------
 	void Awake()
 	{
-		// The static points at the most recent instance to wake. A second copy in another scene
-		// takes over, and both persist.
+		// The first instance persists and stays the one in use; a copy that wakes later, when its
+		// scene loads again, is removed.
+		if (script != null && script != this) {
+			Destroy(gameObject);
+			return;
+		}
 		DontDestroyOnLoad(gameObject);
 		script = this;
 	}

@@ -50,6 +50,16 @@ public class GameTests {
 		Assert.Equal(3, GameVars.totalZombies);
 		Assert.Null(Find("PauseScreen"));
 		Assert.Null(Find("TextDebug"));
+
+		// A level without level info still runs its HUD, with no medals.
+		Engine.Clear();
+		Level.LayOut();
+		Find("LevelController").GetComponent<LevelControllerScript>().levelInfoScript = null;
+		Frames(1);
+		GameVars.levelTime = 6.25f;
+		Frames(1);
+		Assert.Equal("6.3", Text("TextScore").text);
+		Assert.Equal("", Text("TextGold").text);
 	}
 
 	[Fact]
@@ -266,7 +276,13 @@ public class GameTests {
 		Frames(1);
 		Assert.Null(Find("HUD"));
 		Assert.Null(Find("Rock"));
-		Assert.NotNull(Find("SoundHub"));
+		var hub = Find("SoundHub");
+		Assert.NotNull(hub);
+
+		// The scene is laid out again, with its own sound hub; the first one stays the only one.
+		Level.LayOut();
+		Frames(1);
+		Assert.Equal(new[] { hub }, Untagged("SoundHub"));
 	}
 
 	[Fact]
