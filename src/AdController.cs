@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.Events;
 
 /// <summary>
 /// Static wrapper around Unity Ads. InitOnce must run first, or the Show calls do nothing and the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Linq;
 
 /// <summary>
 /// Cycles through adOrder once per completed level. With one Unity entry and two None entries, an

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Analytics;
-using UnityEngine.Audio;
 
 /// <summary>
 /// Sound hub that persists across scenes. Music plays on this object's AudioSource and effects go

@@ -1,7 +1,4 @@
-using System.Linq;
-using InControl;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Player rock. It turns input into force each physics step, caps speed, moves the follow camera
