@@ -165,8 +165,7 @@ public class AudioHolderScript : MonoBehaviour
 
 	public static AudioClip GetClipByName(string name) {
 		// There is no instance check here, so this throws if no AudioHolderScript has woken.
-		AudioClip clip = GetScript()._GetClip(name);
-		return clip;
+		return GetScript()._GetClip(name);
 	}
 
 	//--------------------------------------------------------------
@@ -194,7 +193,7 @@ public class AudioHolderScript : MonoBehaviour
 
         // The temporary source sits at the world origin, so how loud it is depends on where the
         // listener is relative to the origin.
-        AudioSource.PlayClipAtPoint(clip, new Vector3(0, 0, 0), volume);
+        AudioSource.PlayClipAtPoint(clip, Vector3.zero, volume);
 	}
 	//--------------------------------------------------------------
 	public void _OneShotAt(string name, Vector3 pos, float volume = 1)

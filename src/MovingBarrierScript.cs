@@ -14,7 +14,7 @@ public class MovingBarrierScript : BaseGO {
 	public Vector3 angleOffset;
 
 	float timer;
-	Vector3 moveV = new Vector3(1,0,0);
+	Vector3 moveV = Vector3.right;
 
 	void Start() {
 		state = 0;
@@ -22,7 +22,7 @@ public class MovingBarrierScript : BaseGO {
 
 		// Moves along the body's forward axis, turned further by angleOffset degrees.
 		moveV = GetComponent<Rigidbody>().rotation * Vector3.forward;
-		moveV = Quaternion.Euler(angleOffset.x,angleOffset.y,angleOffset.z) * moveV;
+		moveV = Quaternion.Euler(angleOffset) * moveV;
 	}
 
 	void FixedUpdate() {

@@ -15,11 +15,11 @@ public class PlayerScript : BaseGO {
     public float maxvel = 5;
     public float maxvel_total = 10;
     public float cameraCatchupSpeed = 0.1f;
-    public Vector3 cameraOffset = new Vector3(0, 0, 0);
+    public Vector3 cameraOffset = Vector3.zero;
     public float cameraTilt;
     public float camrotMult = 0.5f;
     public float camrotCatchup = 0.1f;
-    private Vector3 camTiltOffset = new Vector3(0, 0, 0);
+    private Vector3 camTiltOffset = Vector3.zero;
 
     public GameObject brokenPrefab;
     public float radius = 5.0F;
@@ -37,8 +37,7 @@ public class PlayerScript : BaseGO {
 	/// calibrated pose reads as level.
 	/// </summary>
 	Vector3 FixAcceleration(Vector3 acc) {
-		Vector3 rot = PreferencesScript.inputCalibrationQuaternion * acc;
-		return rot;
+		return PreferencesScript.inputCalibrationQuaternion * acc;
 	}
 
 	void SetupIncontrol() {
@@ -137,12 +136,10 @@ public class PlayerScript : BaseGO {
 			return;
 		}
 
-		float forceX = 0;
-		float forceY = 0;
 		// Each source below overwrites the previous one: the accelerometer replaces the axes, then
 		// the on-screen joystick, then gamepad actions on OUYA or Fire TV.
-		forceX = Input.GetAxisRaw("Horizontal");
-		forceY = Input.GetAxisRaw("Vertical");
+		float forceX = Input.GetAxisRaw("Horizontal");
+		float forceY = Input.GetAxisRaw("Vertical");
 
 		// fix accelerometer
 		Vector3 accVec = FixAcceleration(Input.acceleration);
@@ -208,7 +205,7 @@ public class PlayerScript : BaseGO {
         if (curvel2 > maxvel_total) {
 			// Keeps the direction and sets the length to maxvel_total, e.g. speed 12 with a limit
 			// of 10 becomes 10.
-			Vector3 normalizedVel = new Vector3(thisGO.GetComponent<Rigidbody>().velocity.x, thisGO.GetComponent<Rigidbody>().velocity.y, thisGO.GetComponent<Rigidbody>().velocity.z);
+			Vector3 normalizedVel = thisGO.GetComponent<Rigidbody>().velocity;
             normalizedVel.Normalize();
             normalizedVel *= maxvel_total;
 			
@@ -219,10 +216,7 @@ public class PlayerScript : BaseGO {
         // ------ Moving the camera
         GameObject cameraGO = GameObject.Find("GameCamera");
 
-		var playerPosInCamSpace = new Vector3(
-			thisGO.GetComponent<Rigidbody>().position.x + cameraOffset.x,
-			thisGO.GetComponent<Rigidbody>().position.y + cameraOffset.y,
-			thisGO.GetComponent<Rigidbody>().position.z + cameraOffset.z);
+		var playerPosInCamSpace = thisGO.GetComponent<Rigidbody>().position + cameraOffset;
 
         // On the first step the camera snaps to 2 units above the target. After that, Lerp closes
         // cameraCatchupSpeed of the remaining gap per step, e.g. 0.1 closes 10%.
@@ -233,13 +227,10 @@ public class PlayerScript : BaseGO {
             cameraGO.transform.position = Vector3.Lerp(cameraGO.transform.position, playerPosInCamSpace, cameraCatchupSpeed);
         }
 
-        float tiltX = 0;
-        float tiltZ = 0;
+		float tiltX = forceX * camrotMult;
+		float tiltZ = forceY * camrotMult;
 
-		tiltX = forceX * camrotMult;
-		tiltZ = forceY * camrotMult;
-
-        camTiltOffset = new Vector3(0,0,0);
+        camTiltOffset = Vector3.zero;
 
         // 90 degrees on X points the camera straight down; cameraTilt leans it away from vertical.
         cameraGO.transform.rotation = Quaternion.Euler(new Vector3(90 + cameraTilt + camTiltOffset.x, 0, camTiltOffset.z));
