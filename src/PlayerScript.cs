@@ -119,12 +119,12 @@ public class PlayerScript : BaseGO {
 
 	Joystick GetJoystick() {
 
-		GameObject ogo = GameObject.Find("RightJoystick");
-		if (ogo == null) {
+		GameObject joystickGO = GameObject.Find("RightJoystick");
+		if (joystickGO == null) {
 			return null;
 		}
 
-		return ogo.GetComponent<Joystick>();
+		return joystickGO.GetComponent<Joystick>();
 	}
 
 	void FixedUpdate() {
@@ -175,8 +175,8 @@ public class PlayerScript : BaseGO {
         }
 
         // adjust from preferences
-		var sensibility = TNUtils.ScaleTo(0.5f, 1.5f, 0, 1, PreferencesScript.sensitivity);
-		inMultiplier *= sensibility;
+		var sensitivity = TNUtils.ScaleTo(0.5f, 1.5f, 0, 1, PreferencesScript.sensitivity);
+		inMultiplier *= sensitivity;
         
 		// if not in playfield, then zero them
 		if (!LevelControllerScript.IsInPlay()) {
